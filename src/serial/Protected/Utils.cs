@@ -6,15 +6,19 @@ namespace Nordetra.Licensing.serial.Protected
 
   using Nordetra.Licensing;
   using Nordetra.Licensing.Protected;
-  using Nordetra.Licensing.Cryptography;
-  using Nordetra.Licensing.Cryptography.Generators;
-  using Nordetra.Licensing.Cryptography.Parameters;
+  using Org.BouncyCastle.Crypto;
+  using Org.BouncyCastle.Crypto.Generators;
+  using Org.BouncyCastle.Crypto.Parameters;
   using Nordetra.Licensing.Cryptography.Signers;
-  using Nordetra.Licensing.Mathematics;
-  using Nordetra.Licensing.Mathematics.EllipticCurves;
+  using Org.BouncyCastle.Math;
+  using Org.BouncyCastle.Math.EC;
+  using ECCurve = Org.BouncyCastle.Math.EC.ECCurve;
+  using ECPoint = Org.BouncyCastle.Math.EC.ECPoint;
   using Nordetra.Licensing.Security;
-  using Nordetra.Licensing.Utilities;
+  using Org.BouncyCastle.Security;
+  using Org.BouncyCastle.Utilities;
   using Nordetra.Licensing.Utilities.Encoders;
+  using Org.BouncyCastle.Utilities.Encoders;
 
   #region Utils
 

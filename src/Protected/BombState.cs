@@ -1,0 +1,9 @@
+namespace Nordetra.Licensing.Protected
+{
+  internal enum BombState
+  {
+    TrialActive,
+    TrialExpired,
+    Hacked
+  }
+}
