@@ -113,7 +113,7 @@ namespace Nordetra.Licensing.Protected
       }
     }
 
-    // The property of the first instance, or null where there is none.
+    // The property of the first instance that has it, or null where none has.
     private static object ReadValue(string className, string property)
     {
       object[] values = ReadValues(className, property);
