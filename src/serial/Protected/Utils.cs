@@ -73,7 +73,7 @@ namespace Nordetra.Licensing.serial.Protected
     public static void CreateKeys(out string privateKeyD, out string publicKeyQ)
     {
       // Generate key pair
-      ECKeyPairGenerator g = (ECKeyPairGenerator)new ECKeyPairGenerator();
+      ECKeyPairGenerator g = new ECKeyPairGenerator();
       ECKeyGenerationParameters ecParams = new ECKeyGenerationParameters(pars, random);
       g.Init(ecParams);
       AsymmetricCipherKeyPair pair = g.GenerateKeyPair();
