@@ -1,6 +1,4 @@
 using System;
-using System.ServiceModel;
-using System.Management;
 
 namespace Nordetra.Licensing
 {
